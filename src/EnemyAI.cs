@@ -81,7 +81,7 @@ public class EnemyAI : MonoBehaviour {
 					if (alertness>20)
 					{
 						highAlert=false;
-						nav.speed=1.2f*Time.deltaTime;
+						nav.speed=1.2f;
 						anim.speed =1.2f;
 					}
 				}
@@ -119,6 +119,11 @@ public class EnemyAI : MonoBehaviour {
 				{
 					state = "hunt";
 				}
+			}
+			if (state == "chase" && (nav.remainingDistance <= nav.stoppingDistance && !nav.pathPending))
+			{
+				state = "kill";
+				deathCam.SetActive(true);
 			}
 			// Reaching that last known position starts a high-alert search and takes one more
 			// sight check.

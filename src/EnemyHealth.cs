@@ -26,10 +26,13 @@ public class EnemyHealth : MonoBehaviour
             // Needs a trigger collider. Only an exact drop to 0 destroys the object, so lives must
             // start above 0.
             lives--;
+            score++;
             // The label is refreshed on each hit with the current score value.
             ScoreText.text = "Score : " + score.ToString();
             if (lives == 0)
             {
+                AchievementManager.instance.zombieKillCounter++;
+                AchievementManager.instance.OnAchievementCompleted();
                 Destroy(this.gameObject);
             }
 
