@@ -31,7 +31,7 @@ public class enemyBuyInfo : MonoBehaviour {
             if (enemyIndex == PlayerPrefs.GetInt("enemyIndex", 0))
             {
                 (btns[0]).image.color = Color.green;
-                (btns[0]).gameObject.GetComponentInChildren<Text>().text = "Purchased";
+                (btns[0]).gameObject.GetComponentInChildren<Text>().text = "Selected";
             }
 		}
 

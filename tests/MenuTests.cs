@@ -178,7 +178,7 @@ public class MenuTests
 		Button[] free = menu.enemyies[0].GetComponentsInChildren<Button>(), christy = menu.enemyies[1].GetComponentsInChildren<Button>();
 		Assert.Equal(1, PlayerPrefs.GetInt("patient"));
 		Assert.False(free[1].gameObject.activeSelf || christy[1].gameObject.activeSelf);
-		Assert.Equal(("Purchased", Color.green), (christy[0].gameObject.GetComponentInChildren<Text>().text, christy[0].image.color));
+		Assert.Equal(("Selected", Color.green), (christy[0].gameObject.GetComponentInChildren<Text>().text, christy[0].image.color));
 		Assert.Equal("Select", free[0].gameObject.GetComponentInChildren<Text>().text);
 		menu.enemyies[1].GetComponent<enemyBuyInfo>().OnSelectPressed();
 		Assert.Equal(("Selected", Color.green), (christy[0].gameObject.GetComponentInChildren<Text>().text, christy[0].image.color));
