@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class CrossHair : MonoBehaviour {
-	Rect corssHairRect;
+	Rect crossHairRect;
 	Texture crossHairTexture;
 	// Use this for initialization
 	void Start () {
@@ -9,7 +9,7 @@ public class CrossHair : MonoBehaviour {
 		// 192, x about 1752, y about 695, with the origin at the top-left.
 		float _width = Screen.width * 0.1f;
 		crossHairTexture = Resources.Load("Textures/crosshair") as Texture;
-		corssHairRect = new Rect (Screen.width/1.09f -(_width/20), Screen.height/1.4f - (_width/2.5f), _width, _width);
+		crossHairRect = new Rect (Screen.width/1.09f -(_width/20), Screen.height/1.4f - (_width/2.5f), _width, _width);
 	}
 	
 	// Update is called once per frame
@@ -18,6 +18,6 @@ public class CrossHair : MonoBehaviour {
 	}
 	void OnGUI()
 	{
-		GUI.DrawTexture (corssHairRect, crossHairTexture);	
+		GUI.DrawTexture (crossHairRect, crossHairTexture);	
 	}
 }
