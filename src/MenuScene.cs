@@ -158,7 +158,7 @@ public class MenuScene : MonoBehaviour {
         if(runSpeed <= 0){
             runSpeed = 0;
             decressBtn[0].interactable = false;
-            speedText[0].text = "0".ToString();
+            speedText[0].text = "0";
         }
         speedText[0].text = runSpeed.ToString("F1");
         runSpeed = float.Parse(speedText[0].text);

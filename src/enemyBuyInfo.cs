@@ -25,13 +25,13 @@ public class enemyBuyInfo : MonoBehaviour {
 		{
 
             btns = this.GetComponentsInChildren<Button>();
-			(btns [1]).gameObject.SetActive(false);
+			btns[1].gameObject.SetActive(false);
 
             // The entry matching the saved "enemyIndex" is marked green as the current one.
             if (enemyIndex == PlayerPrefs.GetInt("enemyIndex", 0))
             {
-                (btns[0]).image.color = Color.green;
-                (btns[0]).gameObject.GetComponentInChildren<Text>().text = "Selected";
+                btns[0].image.color = Color.green;
+                btns[0].gameObject.GetComponentInChildren<Text>().text = "Selected";
             }
 		}
 
@@ -48,8 +48,8 @@ public class enemyBuyInfo : MonoBehaviour {
             btn.image.color = Color.blue;
             o.GetComponentInChildren<Text>().text = "Select";
         }
-        (btns[0]).image.color = Color.green;
-        (btns[0]).gameObject.GetComponentInChildren<Text>().text = "Selected";
+        btns[0].image.color = Color.green;
+        btns[0].gameObject.GetComponentInChildren<Text>().text = "Selected";
     }
 
 }
