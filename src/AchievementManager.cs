@@ -17,7 +17,7 @@ public class AchievementManager : MonoBehaviour {
 
 	void Awake()
 	{
-		// The last MenuScene-free instance to wake becomes the static reference.
+		// The last instance to wake becomes the static reference.
 		instance = this;
 	}
 	// Use this for initialization
