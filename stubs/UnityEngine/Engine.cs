@@ -50,7 +50,7 @@ namespace UnityEngine
 			foreach (var g in objects.Where(g => g.destroyAt >= 0 && g.destroyAt <= Time.time).ToList()) Remove(g);
 			down.Clear();
 		}
-		static IEnumerable<GameObject> Active() => objects.Where(g => g.activeInHierarchy);
+		internal static IEnumerable<GameObject> Active() => objects.Where(g => g.activeInHierarchy);
 		static List<Behaviour> Live() => Active().SelectMany(g => g.behaviours).ToList();
 		internal static IEnumerable<Collider> Colliders() => Active().SelectMany(g => g.comps.OfType<Collider>());
 		static void Remove(GameObject g)
@@ -89,7 +89,7 @@ namespace UnityEngine
 		public string name;
 		public static void Destroy(Object obj, float t = 0) { if (obj is GameObject g) g.destroyAt = Time.time + t; }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => ((GameObject)original).Copy(position, rotation);
-		public static T FindObjectOfType<T>() => Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).OfType<T>().FirstOrDefault();
+		public static T FindObjectOfType<T>() => Host.Active().SelectMany(g => g.comps).OfType<T>().FirstOrDefault();
 	}
 
 	public class GameObject : Object
@@ -120,8 +120,8 @@ namespace UnityEngine
 		/// <summary>The object's own components, then its children's in order, inactive ones too.</summary>
 		public T[] GetComponentsInChildren<T>() => comps.OfType<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray();
 		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
-		public static GameObject Find(string name) => Host.objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.objects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+		public static GameObject Find(string name) => Host.Active().FirstOrDefault(g => g.name == name);
+		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Active().Where(g => g.tag == tag).ToArray();
 
 		public void SetActive(bool value)
 		{
